@@ -15,7 +15,7 @@ namespace MailParserFromMsgFiles
 			//Current directory
 			string current_directory = Directory.GetCurrentDirectory(); //get app. directory/startup path
 			// Relative to the working directory, which may differ from the program's folder.
-			current_directory += "\\config.txt"; //get text file from directory
+			current_directory = Path.Combine(current_directory, "config.txt"); //get text file from directory
 
 			//attach and read from the config.txt file
 			string dir = File.ReadLines(current_directory).First(); //set directory to the first line of config.txt
@@ -24,7 +24,7 @@ namespace MailParserFromMsgFiles
 			string[] arrFiles = Directory.GetFiles(dir, "*.msg"); 
 
 			//write to output file header information
-			StreamWriter SaveFile = new StreamWriter(dir + "\\MessageHeaderData.txt");
+			StreamWriter SaveFile = new StreamWriter(Path.Combine(dir, "MessageHeaderData.txt"));
 			// Flushes each line, so the file keeps what was written even if a later message fails
 			// to load.
 			SaveFile.AutoFlush = true;
@@ -65,7 +65,7 @@ namespace MailParserFromMsgFiles
 			normalConsoleWriter.AutoFlush = true;
 			Console.SetOut(normalConsoleWriter);
 
-			Console.WriteLine("All information has been saved to " + dir + "\\MessageHeaderData.txt" + "\n");
+			Console.WriteLine("All information has been saved to " + Path.Combine(dir, "MessageHeaderData.txt") + "\n");
 			Console.WriteLine("Press enter to exit..");
 			Console.ReadLine();
 		}

@@ -34,14 +34,14 @@ namespace MailParserFromMsgFiles
 			foreach (var iFile in arrFiles) //loop through the array of .msg files
 			{
 				MapiMessage item = MapiMessage.FromFile(iFile); //Loads an Outlook message from a file system
-				String from = item.Headers["FROM"];
+				String from = item.Headers["FROM"] ?? ""; //a saved draft has no FROM header
 
 				//locate the index of the '@' character in the header information.
 				n = from.IndexOf('@');
 				// Takes everything after the first '@'; if the header has no '@', IndexOf gives -1
 				// and the whole header is kept.
 				domain = from.Substring(n + 1);
-				domain = domain.Remove(domain.Length - 1);
+				domain = domain.TrimEnd('>');
 				//print out the domain names.
 				Console.WriteLine("\n=========================================================\n");
 				Console.WriteLine("Domain for blocking: " + domain);

@@ -12,7 +12,7 @@ namespace Aspose.Email.Mapi
         {
             using (var message = new MsgReader.Outlook.Storage.Message(path))
             {
-                return new MapiMessage { Headers = message.Headers.RawHeaders };
+                return new MapiMessage { Headers = message.Headers?.RawHeaders ?? new NameValueCollection() };
             }
         }
     }

@@ -23,6 +23,8 @@ public class ProgramTests
         File.WriteAllText(Path.Combine(work, "config.txt"), mail + "\n");
         Save(Path.Combine(mail, "a.msg"), "From: Ann <ann@example.com>\r\nX-Test: one\r\n");
         Save(Path.Combine(mail, "b.msg"), "From: <postmaster>\r\n");
+        Save(Path.Combine(mail, "d.msg"), "From: bob@plain.org\r\n");
+        Save(Path.Combine(mail, "e.msg"), "");
         File.WriteAllText(Path.Combine(mail, "c.txt"), "From: <eve@other.org>");
 
         var dll = Path.Combine(AppContext.BaseDirectory, "MailParserFromMsgFiles.dll");
@@ -36,9 +38,12 @@ public class ProgramTests
             var text = File.ReadAllText(output);
             Assert.Contains("Domain for blocking: example.com\n", text);
             Assert.Contains(" X-Test: one\n", text);
-            // No '@': the whole header is kept, less its last character.
+            // No '@': the whole header is kept, less its closing '>'.
             Assert.Contains("Domain for blocking: <postmaster\n", text);
             Assert.Contains(" From: <postmaster>\n", text);
+            Assert.Contains("Domain for blocking: plain.org\n", text);
+            // A draft without headers still gets its block, with no domain.
+            Assert.Contains("Domain for blocking: \n", text);
             Assert.DoesNotContain("other.org", text);
         }
         Directory.Delete(work, true);
